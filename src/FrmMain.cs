@@ -477,8 +477,10 @@ namespace MsfxPrpgram
                 updateTimeNum = (tt == 0 ? 1 : tt) * 60;
                 int.TryParse(ini.ReadValue("Timer", "Minute"), out int tt2);
                 downTimeNum = (tt2 == 0 ? 1 : tt2) * 60;
-                // Any failure reading enterprises, settings or options lands in the catch. The
-                // remaining steps after the failing one are skipped.
+                // Settings and options are read before the enterprise list, so the list is read
+                // from the chosen database type. A failure reading enterprises lands in the catch.
+                GetSetting();
+                GetOption();
                 foreach (DataRow item in sqlHelper.GetDbAccess().ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取企业配置") }).Rows)
                 {
                     serverList.Add(new Method()
@@ -490,9 +492,6 @@ namespace MsfxPrpgram
                         ErpEntId = item[nameof(Method.ErpEntId)].ToString()
                     });
                 }
-                // Settings and options are read after the enterprise list is loaded.
-                GetSetting();
-                GetOption();
             }
             catch (Exception ex)
             {
