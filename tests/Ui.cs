@@ -20,7 +20,12 @@ namespace Tests
     {
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string IniPath = Path.Combine(Dir, "ini", "cb_habit.ini");
-        private static readonly string shippedIni = File.ReadAllText(IniPath);
+        /// <summary>The checkout: the nearest folder above the tests that holds stubs/.</summary>
+        public static readonly string Root = FindRoot(Dir);
+        private static readonly string shippedIni = File.ReadAllText(Path.Combine(Root, "src", "ini", "cb_habit.ini"));
+
+        private static string FindRoot(string dir) =>
+            Directory.Exists(Path.Combine(dir, "stubs")) ? dir : FindRoot(Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar)));
 
         /// <summary>Message box texts shown since the test began.</summary>
         public static readonly List<string> Messages = new List<string>();
@@ -34,6 +39,9 @@ namespace Tests
                 {
                     File.WriteAllText(IniPath, shippedIni);
                     Messages.Clear();
+                    while (WMS.WriteLogClass.Queue.TryDequeue(out _))
+                    {
+                    }
                     System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
                     closer.Tick += (s, e) => CloseMessageBoxes();
                     closer.Start();
