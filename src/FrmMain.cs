@@ -1053,9 +1053,9 @@ namespace MsfxPrpgram
                 MessageBoxShow.ShowWarn("请先注册！");
                 return;
             }
-            // CheckState is called with its default, so the traceability-platform IDs must also be
-            // present before syncing group partners.
-            if (!CheckState())
+            // The group-platform sync never uses the traceability-platform IDs, so they are not
+            // demanded here.
+            if (!CheckState(false))
             {
                 return;
             }
