@@ -11,14 +11,14 @@ namespace Tests
         private static string State(string bill) => Stubs.Value("SELECT state || ' ' || sbbs FROM bill WHERE BillCode = @b", new KeyValueModel("@b", bill));
 
         /// <summary>Opens the window with only the traceability platform enabled.</summary>
-        private static FrmMain OpenMsfxOnly()
+        internal static FrmMain OpenMsfxOnly()
         {
             Stubs.Fresh();
             new WMS.Ini(Ui.IniPath).Writue("FangAn", "Hyjt", "false");
             return Ui.Open();
         }
 
-        private static void WaitForPass(FrmMain frm)
+        internal static void WaitForPass(FrmMain frm)
         {
             Assert.True(Ui.Until(() => Ui.Log(frm).Contains("当前企业编码为空！") && Ui.Get<int>(frm, "isOver") == 1));
         }

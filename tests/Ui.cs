@@ -39,11 +39,17 @@ namespace Tests
                 {
                     File.WriteAllText(IniPath, shippedIni);
                     Messages.Clear();
+                    answers.Clear();
+                    answered.Clear();
                     while (WMS.WriteLogClass.Queue.TryDequeue(out _))
                     {
                     }
                     System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-                    closer.Tick += (s, e) => CloseMessageBoxes();
+                    closer.Tick += (s, e) =>
+                    {
+                        CloseMessageBoxes();
+                        AnswerDialog();
+                    };
                     closer.Start();
                     body();
                     closer.Stop();
@@ -87,21 +93,29 @@ namespace Tests
             return true;
         }
 
-        /// <summary>Answers the next dialog of type T: fill sets its fields and its DialogResult.</summary>
-        public static void Answer<T>(Action<T> fill) where T : Form
+        /// <summary>
+        /// Answers the next dialog of type T: fill sets its fields and its DialogResult. Answers
+        /// are given in the order they were asked for, so a chain of dialogs is answered before
+        /// the click that opens it.
+        /// </summary>
+        public static void Answer<T>(Action<T> fill) where T : Form =>
+            answers.Enqueue(new KeyValuePair<Type, Action<Form>>(typeof(T), f => fill((T)f)));
+
+        private static readonly Queue<KeyValuePair<Type, Action<Form>>> answers = new Queue<KeyValuePair<Type, Action<Form>>>();
+        private static readonly HashSet<Form> answered = new HashSet<Form>();
+
+        private static void AnswerDialog()
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            if (answers.Count == 0)
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form == null)
-                {
-                    return;
-                }
-                timer.Stop();
-                fill(form);
-            };
-            timer.Start();
+                return;
+            }
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == answers.Peek().Key && f.Visible && !answered.Contains(f));
+            if (form != null)
+            {
+                answered.Add(form);
+                answers.Dequeue().Value(form);
+            }
         }
 
         public static void Click(Form frm, string item) => Get<ToolStripItem>(frm, item).PerformClick();
