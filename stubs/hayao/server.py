@@ -6,9 +6,12 @@ GET /api/self, /api/companies/count, /api/companies?page=&size= (its 250 partner
 POST /api/ruku and /api/chuku take in and out bills, refusing one without codes.
 Answers are {"success", "msg", "data"}. GET /received lists the bills it took.
 """
-import json, sys, threading, uuid
-from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
+import json, os, sys, threading, uuid
+from http.server import ThreadingHTTPServer
 from urllib.parse import parse_qs, urlparse
+
+sys.path.insert(0, os.path.dirname(os.path.dirname(os.path.abspath(__file__))))
+from jsonhttp import JsonHandler
 
 ACCOUNT = {"userName": "hayao", "password": "hayao123", "phoneSn": "PC0001"}
 SELF = {"corpCode": "HY0001", "corpId": 1001, "corpName": "哈尔滨龙江医药有限公司", "corpType": "经营企业",
@@ -47,7 +50,7 @@ def handle(method, url, body, auth):
     return False, "未知的接口：%s" % path, None
 
 
-class Handler(BaseHTTPRequestHandler):
+class Handler(JsonHandler):
     def answer(self, method):
         if self.path == "/received":
             with lock:
@@ -60,21 +63,13 @@ class Handler(BaseHTTPRequestHandler):
             except Exception as ex:
                 ok, msg, result = False, "请求错误：%s" % ex, None
             body = {"success": ok, "msg": msg, "data": result}
-        data = json.dumps(body, ensure_ascii=False).encode("utf-8")
-        self.send_response(200)
-        self.send_header("Content-Type", "application/json; charset=utf-8")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
+        self.reply(body)
 
     def do_GET(self):
         self.answer("GET")
 
     def do_POST(self):
         self.answer("POST")
-
-    def log_message(self, *args):
-        pass
 
 
 if __name__ == "__main__":

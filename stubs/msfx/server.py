@@ -6,10 +6,13 @@ enterprise list, and answers {"success", "msg", "data"}. msfx.ent.search finds a
 msfx.bill.upload unzips the bill's codes file, reads its XML and refuses codes it holds as not
 activated. GET /received lists the bills it took.
 """
-import base64, hashlib, io, json, sys, threading, zipfile
+import base64, hashlib, io, os, sys, threading, zipfile
 import xml.etree.ElementTree as ET
-from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
+from http.server import ThreadingHTTPServer
 from urllib.parse import parse_qsl
+
+sys.path.insert(0, os.path.dirname(os.path.dirname(os.path.abspath(__file__))))
+from jsonhttp import JsonHandler
 
 SECRETS = {"appkey001": "secret001", "appkey002": "secret002"}
 ENTERPRISES = {  # name -> (ent_id, ref_ent_id)
@@ -50,15 +53,7 @@ def handle(form):
     return False, "未知的方法：%s" % method, None
 
 
-class Handler(BaseHTTPRequestHandler):
-    def reply(self, body):
-        data = json.dumps(body, ensure_ascii=False).encode("utf-8")
-        self.send_response(200)
-        self.send_header("Content-Type", "application/json; charset=utf-8")
-        self.send_header("Content-Length", str(len(data)))
-        self.end_headers()
-        self.wfile.write(data)
-
+class Handler(JsonHandler):
     def do_GET(self):
         with lock:
             self.reply(received)
@@ -70,9 +65,6 @@ class Handler(BaseHTTPRequestHandler):
         except Exception as ex:
             ok, msg, data = False, "请求错误：%s" % ex, None
         self.reply({"success": ok, "msg": msg, "data": data})
-
-    def log_message(self, *args):
-        pass
 
 
 if __name__ == "__main__":
