@@ -36,7 +36,7 @@ namespace Tests
             FrmMain frm = Ui.Open();
             Assert.True(Ui.Until(() => Ui.Log(frm).Contains("未知的过程或类型")));
             string file = Path.Combine(Ui.Dir, "Log", DateTime.Now.ToString("yyyyMMdd") + "log.txt");
-            Assert.True(Ui.Until(() => File.ReadAllText(file).Contains("未知的过程或类型")));
+            Assert.True(Ui.Until(() => File.Exists(file) && File.ReadAllText(file).Contains("未知的过程或类型")));
             Assert.Empty(Ui.Get<List<Method>>(frm, "serverList"));
             Assert.True(Ui.Get<System.Windows.Forms.ToolStrip>(frm, "toolStrip1").Enabled);
             frm.Hide();
