@@ -780,44 +780,51 @@ namespace MsfxPrpgram
                         return;
                     }
 
-                    WriteLogClass.Queue.Enqueue("正在获取信息！");
-                    IDbAccess db = sqlHelper.GetDbAccess();
-
-                    foreach (Method emcMethod in serverList)
+                    try
                     {
-                        DataTable dataTable = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取单位"), new KeyValueModel("@erpentid", emcMethod.ErpEntId) });
-                        WriteLogClass.Queue.Enqueue($"已获取{dataTable.Rows.Count}条任务！");
-                        int i = 1;
-                        int tRun = 0, fRun = 0;
-                        foreach (DataRow item in dataTable.Rows)
+                        WriteLogClass.Queue.Enqueue("正在获取信息！");
+                        IDbAccess db = sqlHelper.GetDbAccess();
+
+                        foreach (Method emcMethod in serverList)
                         {
-                            try
+                            DataTable dataTable = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取单位"), new KeyValueModel("@erpentid", emcMethod.ErpEntId) });
+                            WriteLogClass.Queue.Enqueue($"已获取{dataTable.Rows.Count}条任务！");
+                            int i = 1;
+                            int tRun = 0, fRun = 0;
+                            foreach (DataRow item in dataTable.Rows)
                             {
-                                string i_refEntId = "";
-                                string i_entId = "";
-                                string i_msg = "";
-                                string name = item["dwmch"].ToString();
-                                if (!emcMethod.GetWlEntId(name, ref i_entId, ref i_refEntId, out i_msg))
+                                try
+                                {
+                                    string i_refEntId = "";
+                                    string i_entId = "";
+                                    string i_msg = "";
+                                    string name = item["dwmch"].ToString();
+                                    if (!emcMethod.GetWlEntId(name, ref i_entId, ref i_refEntId, out i_msg))
+                                    {
+                                        fRun++;
+                                        WriteLogClass.Queue.Enqueue($"第{i++}次   {name}请求出错：{i_msg}！");
+                                        continue;
+                                    }
+                                    string tipMsg = UpdateMchk(item["dwbh"].ToString(), i_entId, i_refEntId, emcMethod.ErpEntId);
+                                    WriteLogClass.Queue.Enqueue($"第{i++}次   {name}：{tipMsg}！");
+                                    tRun++;
+                                }
+                                catch (Exception a)
                                 {
                                     fRun++;
-                                    WriteLogClass.Queue.Enqueue($"第{i++}次   {name}请求出错：{i_msg}！");
+                                    WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{a.Message}！");
                                     continue;
                                 }
-                                string tipMsg = UpdateMchk(item["dwbh"].ToString(), i_entId, i_refEntId, emcMethod.ErpEntId);
-                                WriteLogClass.Queue.Enqueue($"第{i++}次   {name}：{tipMsg}！");
-                                tRun++;
+                                // This pause of 500 ms between partners spaces out the platform
+                                // requests. For example, 120 partners take at least a minute.
+                                Thread.Sleep(500);
                             }
-                            catch (Exception a)
-                            {
-                                fRun++;
-                                WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{a.Message}！");
-                                continue;
-                            }
-                            // This pause of 500 ms between partners spaces out the platform
-                            // requests. For example, 120 partners take at least a minute.
-                            Thread.Sleep(500);
+                            WriteLogClass.Queue.Enqueue($"执行完毕，共成功{tRun}次，失败{fRun}次！");
                         }
-                        WriteLogClass.Queue.Enqueue($"执行完毕，共成功{tRun}次，失败{fRun}次！");
+                    }
+                    catch (Exception ex)
+                    {
+                        WriteLogClass.Queue.Enqueue(ex.Message);
                     }
                     Interlocked.Exchange(ref isOver, 1);
 
@@ -971,42 +978,49 @@ namespace MsfxPrpgram
                     return;
                 }
 
-                WriteLogClass.Queue.Enqueue("正在获取信息！");
-                IDbAccess db = sqlHelper.GetDbAccess();
-                foreach (Method emcMethod in serverList)
+                try
                 {
-                    DataTable dataTable = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取单位"), new KeyValueModel("@erpentid", emcMethod.ErpEntId) });
-                    WriteLogClass.Queue.Enqueue($"已获取{dataTable.Rows.Count}条任务！");
-                    int i = 1;
-                    int tRun = 0, fRun = 0;
-                    foreach (DataRow item in dataTable.Rows)
+                    WriteLogClass.Queue.Enqueue("正在获取信息！");
+                    IDbAccess db = sqlHelper.GetDbAccess();
+                    foreach (Method emcMethod in serverList)
                     {
-                        try
+                        DataTable dataTable = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取单位"), new KeyValueModel("@erpentid", emcMethod.ErpEntId) });
+                        WriteLogClass.Queue.Enqueue($"已获取{dataTable.Rows.Count}条任务！");
+                        int i = 1;
+                        int tRun = 0, fRun = 0;
+                        foreach (DataRow item in dataTable.Rows)
                         {
-                            string i_refEntId = "";
-                            string i_entId = "";
-                            string i_msg = "";
-                            string name = item["dwmch"].ToString();
-                            if (!emcMethod.GetWlEntId(name, ref i_entId, ref i_refEntId, out i_msg))
+                            try
+                            {
+                                string i_refEntId = "";
+                                string i_entId = "";
+                                string i_msg = "";
+                                string name = item["dwmch"].ToString();
+                                if (!emcMethod.GetWlEntId(name, ref i_entId, ref i_refEntId, out i_msg))
+                                {
+                                    fRun++;
+                                    WriteLogClass.Queue.Enqueue($"第{i++}次   {name}请求出错：{i_msg}！");
+                                    continue;
+                                }
+                                string tipMsg = UpdateMchk(item["dwbh"].ToString(), i_entId, i_refEntId, emcMethod.ErpEntId);
+                                WriteLogClass.Queue.Enqueue($"第{i++}次   {name}：{tipMsg}！");
+                                tRun++;
+                            }
+                            catch (Exception a)
                             {
                                 fRun++;
-                                WriteLogClass.Queue.Enqueue($"第{i++}次   {name}请求出错：{i_msg}！");
+                                WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{a.Message}！");
                                 continue;
                             }
-                            string tipMsg = UpdateMchk(item["dwbh"].ToString(), i_entId, i_refEntId, emcMethod.ErpEntId);
-                            WriteLogClass.Queue.Enqueue($"第{i++}次   {name}：{tipMsg}！");
-                            tRun++;
+                            // The same 500 ms spacing between partner lookups as in the manual sync.
+                            Thread.Sleep(500);
                         }
-                        catch (Exception a)
-                        {
-                            fRun++;
-                            WriteLogClass.Queue.Enqueue($"第{i++}次  系统出错请求出错：{a.Message}！");
-                            continue;
-                        }
-                        // The same 500 ms spacing between partner lookups as in the manual sync.
-                        Thread.Sleep(500);
+                        WriteLogClass.Queue.Enqueue($"执行完毕，共成功{tRun}次，失败{fRun}次！");
                     }
-                    WriteLogClass.Queue.Enqueue($"执行完毕，共成功{tRun}次，失败{fRun}次！");
+                }
+                catch (Exception ex)
+                {
+                    WriteLogClass.Queue.Enqueue(ex.Message);
                 }
                 Interlocked.Exchange(ref isOver, 1);
 

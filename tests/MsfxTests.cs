@@ -91,6 +91,11 @@ namespace Tests
             Assert.Contains("牡丹江新特药房请求出错：未找到企业：牡丹江新特药房！", log);
             Assert.Equal("ENT102 REF102", Stubs.Value("SELECT EntId || ' ' || RefEntId FROM partner WHERE dwbh = 'P02'"));
             Assert.Equal("ENT111 REF111", Stubs.Value("SELECT EntId || ' ' || RefEntId FROM partner WHERE dwbh = 'P11'"));
+
+            // A failing partner query is logged and frees the job flag again.
+            Stubs.Query("DROP TABLE partner");
+            Ui.Click(frm, "tsmGetBusinessEntid");
+            Assert.True(Ui.Until(() => Ui.Log(frm).Contains("no such table: partner") && Ui.Get<int>(frm, "isOver") == 1));
             frm.Hide();
         });
 
