@@ -689,7 +689,7 @@ namespace MsfxPrpgram
                 return;
             }
             currentCom = frmWriteSomeThing.Value;
-            ini.Writue("Cur", "Company", currentCom);
+            ini.WriteValue("Cur", "Company", currentCom);
         }
 
         private void TsmGetCurEntId_Click(object sender, EventArgs e)
@@ -927,7 +927,7 @@ namespace MsfxPrpgram
                 // raised to 1, so 0 lets a pass be attempted on every tick. The new value applies
                 // only after the current countdown ends.
                 int i = int.Parse(time);
-                ini.Writue("Timer", "Hour", i.ToString());
+                ini.WriteValue("Timer", "Hour", i.ToString());
                 updateTimeNum = i * 60;
             }
             catch
@@ -954,7 +954,7 @@ namespace MsfxPrpgram
             {
                 // The value is entered in minutes and kept in seconds. 0 is stored as given.
                 int i = int.Parse(time);
-                ini.Writue("Timer", "Minute", i.ToString());
+                ini.WriteValue("Timer", "Minute", i.ToString());
                 downTimeNum = i * 60;
             }
             catch
@@ -1047,13 +1047,13 @@ namespace MsfxPrpgram
             CompanySelf self = method.GetSelf(out string msg);
             if (self != null)
             {
-                ini.Writue("HaYao", "corpCode", self.corpCode);
-                ini.Writue("HaYao", "corpId", self.corpId.ToString());
-                ini.Writue("HaYao", "corpName", self.corpName);
-                ini.Writue("HaYao", "corpType", self.corpType);
-                ini.Writue("HaYao", "userDisplayName", self.userDisplayName);
-                ini.Writue("HaYao", "userId", self.userId);
-                ini.Writue("HaYao", "HyuserName", self.userName);
+                ini.WriteValue("HaYao", "corpCode", self.corpCode);
+                ini.WriteValue("HaYao", "corpId", self.corpId.ToString());
+                ini.WriteValue("HaYao", "corpName", self.corpName);
+                ini.WriteValue("HaYao", "corpType", self.corpType);
+                ini.WriteValue("HaYao", "userDisplayName", self.userDisplayName);
+                ini.WriteValue("HaYao", "userId", self.userId);
+                ini.WriteValue("HaYao", "HyuserName", self.userName);
                 WriteLogClass.Queue.Enqueue("获取当前企业信息成功:" + self.corpId.ToString());
                 return;
             }

@@ -22,9 +22,9 @@ namespace MsfxPrpgram
             Button btnCancel = new Button { Text = "取消", Left = 135, Top = 110, DialogResult = DialogResult.Cancel };
             btnOk.Click += (s, e) =>
             {
-                ini.Writue("FangAn", "Msfx", chkMsfx.Checked.ToString().ToLower());
-                ini.Writue("FangAn", "Hyjt", chkHyjt.Checked.ToString().ToLower());
-                ini.Writue("SQLType", "SQL", cmbSql.Text);
+                ini.WriteValue("FangAn", "Msfx", chkMsfx.Checked.ToString().ToLower());
+                ini.WriteValue("FangAn", "Hyjt", chkHyjt.Checked.ToString().ToLower());
+                ini.WriteValue("SQLType", "SQL", cmbSql.Text);
                 DialogResult = DialogResult.OK;
             };
             Controls.AddRange(new Control[] { chkMsfx, chkHyjt, new Label { Text = "数据库类型", Left = 12, Top = 73, Width = 75 }, cmbSql, btnOk, btnCancel });

@@ -19,7 +19,7 @@ namespace MsfxPrpgram
             Button btnCancel = new Button { Text = "取消", Left = 195, Top = 50, DialogResult = DialogResult.Cancel };
             btnOk.Click += (s, e) =>
             {
-                ini.Writue("Register", "Ip", txtIp.Text.Trim());
+                ini.WriteValue("Register", "Ip", txtIp.Text.Trim());
                 DialogResult = DialogResult.OK;
             };
             Controls.AddRange(new Control[] { new Label { Text = "注册服务器", Left = 12, Top = 18, Width = 75 }, txtIp, btnOk, btnCancel });

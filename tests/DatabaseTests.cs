@@ -17,7 +17,7 @@ namespace Tests
         public void StartLoadsEnterprisesFromChosenDatabase(string sqlType) => Ui.Run(() =>
         {
             Stubs.Fresh();
-            new WMS.Ini(Ui.IniPath).Writue("SQLType", "SQL", sqlType);
+            new WMS.Ini(Ui.IniPath).WriteValue("SQLType", "SQL", sqlType);
             FrmMain frm = Ui.Open();
             Assert.Equal(sqlType, SqlExec.link.ToString());
             List<Method> list = Ui.Get<List<Method>>(frm, "serverList");

@@ -89,7 +89,7 @@ namespace Tests
         public void UploadPassSendsGroupBillsAndWritesBack() => Ui.Run(() =>
         {
             Stubs.Fresh();
-            new WMS.Ini(Ui.IniPath).Writue("FangAn", "Msfx", "false");
+            new WMS.Ini(Ui.IniPath).WriteValue("FangAn", "Msfx", "false");
             FrmMain frm = Ui.Open();
             Ui.Click(frm, "tsbStart");
             Assert.True(Ui.Until(() => Ui.Log(frm).Contains("条出库单据信息") && Ui.Get<int>(frm, "isOver") == 1));

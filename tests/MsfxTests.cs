@@ -14,7 +14,7 @@ namespace Tests
         internal static FrmMain OpenMsfxOnly()
         {
             Stubs.Fresh();
-            new WMS.Ini(Ui.IniPath).Writue("FangAn", "Hyjt", "false");
+            new WMS.Ini(Ui.IniPath).WriteValue("FangAn", "Hyjt", "false");
             return Ui.Open();
         }
 

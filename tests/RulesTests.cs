@@ -15,10 +15,10 @@ namespace Tests
             Ini ini = new Ini(path);
             Assert.True(File.Exists(path));
             Assert.Equal("", ini.ReadValue("Timer", "Hour"));
-            ini.Writue("Timer", "Hour", "5");
-            ini.Writue("Cur", "Company", "甲");
-            ini.Writue("Timer", "Minute", "2");
-            ini.Writue("Timer", "Hour", "6");
+            ini.WriteValue("Timer", "Hour", "5");
+            ini.WriteValue("Cur", "Company", "甲");
+            ini.WriteValue("Timer", "Minute", "2");
+            ini.WriteValue("Timer", "Hour", "6");
             Assert.Equal("[Timer]\nHour=6\nMinute=2\n[Cur]\nCompany=甲\n", File.ReadAllText(path).Replace("\r", ""));
         }
 

@@ -43,7 +43,7 @@ namespace WMS
         /// <summary>
         /// 写入键值，节或键不存在时添加
         /// </summary>
-        public void Writue(string section, string key, string value)
+        public void WriteValue(string section, string key, string value)
         {
             lock (locker)
             {
