@@ -722,7 +722,7 @@ namespace MsfxPrpgram
                 }
 
                 // If no row matches the selection, [0] throws, and the catch below reports it.
-                string selfEntId = selfEntIdList.Select("WMSID《0 = " + SelectForm.WMSID)[0].TryGet("ErpEntId")?.ToString();
+                string selfEntId = selfEntIdList.Select("WMSID = " + SelectForm.WMSID)[0].TryGet("ErpEntId")?.ToString();
                 DataTable dataTable = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取单位手动"), new KeyValueModel("@erpentid", selfEntId) });
 
                 SelectForm frmSelectForm2 = new SelectForm(dataTable);
@@ -732,7 +732,7 @@ namespace MsfxPrpgram
                     return;
                 }
 
-                DataRow dataRow = dataTable.Select("WMSID《0 = " + SelectForm.WMSID)[0];
+                DataRow dataRow = dataTable.Select("WMSID = " + SelectForm.WMSID)[0];
                 string i_entId = "";
                 string i_refEntId = "";
                 string name = dataRow["dwmch"].ToString();

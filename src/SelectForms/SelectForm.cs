@@ -4,11 +4,11 @@ using System.Windows.Forms;
 namespace SelectForms
 {
     /// <summary>
-    /// 从表中选择一行：各行在列 "WMSID《0" 中编号，确定后 WMSID 为所选行的编号
+    /// 从表中选择一行：各行在列 "WMSID" 中编号，确定后 WMSID 为所选行的编号
     /// </summary>
     public class SelectForm : Form
     {
-        private const string NumberColumn = "WMSID《0";
+        private const string NumberColumn = "WMSID";
 
         /// <summary>
         /// 所选行的编号
