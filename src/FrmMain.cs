@@ -2,9 +2,7 @@ using DataTransport;
 using DataTransport.Code;
 using MessageBoxShowSpace;
 using Microsoft.Win32;
-using MsfxPrpgram;
 using MsfxPrpgram.HaYaoJiTuan;
-using Oracle.ManagedDataAccess.Client;
 
 using SelectForms;
 using System;
@@ -75,7 +73,7 @@ namespace MsfxPrpgram
         /// <summary>
         /// 配置文件
         /// </summary>
-        private Ini ini = new Ini(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini"));
+        private Ini ini = new Ini(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini"));
         
         /// <summary>
         /// One entry per enterprise row returned by the 读取企业配置 step. Each entry carries that
@@ -239,7 +237,7 @@ namespace MsfxPrpgram
                                     DataTable dataRows = db.ExecuteDataTable(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "读取监管码"), new KeyValueModel("@djbh", item["BillCode"].ToString()), new KeyValueModel("@djbs", item["djbs"].ToString()), new KeyValueModel("@erpentid", method.ErpEntId) });
                                     if (dataRows == null || dataRows.Rows.Count == 0)
                                     {
-                                        WriteLogClass.Queue.Enqueue(item["BillCode"].ToString() + "      " + item["djbs"].ToString() + $"   无监管码");
+                                        WriteLogClass.Queue.Enqueue(item["BillCode"].ToString() + "      " + item["djbs"].ToString() + "   无监管码");
                                         continue;
                                     }
 
@@ -273,7 +271,7 @@ namespace MsfxPrpgram
                                     // without a write-back.
                                     if (!emcExportMethod.DirectionDictionary().ContainsKey(type))
                                     {
-                                        WriteLogClass.Queue.Enqueue(item["BillCode"].ToString() + "      " + type + $"   未识别的BillType");
+                                        WriteLogClass.Queue.Enqueue(item["BillCode"].ToString() + "      " + type + "   未识别的BillType");
                                         continue;
                                     }
 
@@ -326,9 +324,9 @@ namespace MsfxPrpgram
                                     string qu_receivable = item["qu_receivable"].ToString();
                                     if (!string.IsNullOrEmpty(qu_receivable))
                                     {
-                                        if (long.TryParse(qu_receivable, out long recevable))
+                                        if (long.TryParse(qu_receivable, out long receivable))
                                         {
-                                            uploadModel.qu_receivable = recevable;
+                                            uploadModel.qu_receivable = receivable;
                                         }
                                     }
                                     // On success the write-back carries djbs. The failure
@@ -354,7 +352,7 @@ namespace MsfxPrpgram
                                             Regex regex = new Regex(pattern);
                                             Match match = regex.Match(msg);
                                             string jgms = match.Value;
-                                            foreach (var str in jgms.Split(',').Select(d => d).Distinct().ToList())
+                                            foreach (var str in jgms.Split(',').Distinct().ToList())
                                             {
                                                 db.ExecuteNonQuery(procMsfx, new KeyValueModel[] { new KeyValueModel("@type", "未激活回写"), new KeyValueModel("@djbh", item["BillCode"].ToString()), new KeyValueModel("@jgm", str), new KeyValueModel("@erpentid", method.ErpEntId) });
 
@@ -374,7 +372,7 @@ namespace MsfxPrpgram
                             HaMethod haMethod = new HaMethod();
                             IDbAccess db = sqlHelper.GetDbAccess();
 
-                            WriteLogClass.Queue.Enqueue($"读取哈药集团任务信息");
+                            WriteLogClass.Queue.Enqueue("读取哈药集团任务信息");
                             DataTable dataTable = db.ExecuteDataTable(procHyjt, new KeyValueModel[] { new KeyValueModel("@type", "读取哈药入库") });
                             WriteLogClass.Queue.Enqueue($"共读取到{dataTable.Rows.Count}条入库单据信息");
                             int i = 1;
@@ -448,10 +446,7 @@ namespace MsfxPrpgram
                     // This reset sits after the catch, so isOver is released even when the pass
                     // throws. Without it, every later pass and manual job would be refused.
                     Interlocked.Exchange(ref isOver, 1);
-                }).BeginInvoke((ar) =>
-                {
-
-                }, null);
+                }).BeginInvoke(null, null);
             }
             // The decrement happens on every tick, including the one that launched the pass. 300
             // therefore gives a launch every 300 ticks.
@@ -471,12 +466,12 @@ namespace MsfxPrpgram
                 // callback, not here.
                 GetReg();
                 currentCom = ini.ReadValue("Cur", "Company");
-                int.TryParse(ini.ReadValue("Timer", "Hour"), out int tt);
+                int.TryParse(ini.ReadValue("Timer", "Hour"), out int hour);
                 // A missing, non-numeric or zero value becomes 1 minute. For example, Hour=5 gives
                 // 300 and an empty value gives 60.
-                updateTimeNum = (tt == 0 ? 1 : tt) * 60;
-                int.TryParse(ini.ReadValue("Timer", "Minute"), out int tt2);
-                downTimeNum = (tt2 == 0 ? 1 : tt2) * 60;
+                updateTimeNum = (hour == 0 ? 1 : hour) * 60;
+                int.TryParse(ini.ReadValue("Timer", "Minute"), out int minute);
+                downTimeNum = (minute == 0 ? 1 : minute) * 60;
                 // Settings and options are read before the enterprise list, so the list is read
                 // from the chosen database type. A failure reading enterprises lands in the catch.
                 GetSetting();
@@ -544,7 +539,6 @@ namespace MsfxPrpgram
         /// </summary>
         public void GetSetting()
         {
-            Ini ini = new Ini(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ini", "cb_habit.ini"));
             Method.Url = ini.ReadValue("setting", "url");
 
             HaMethod.UserName = ini.ReadValue("HaYao", "UserName");
@@ -716,7 +710,7 @@ namespace MsfxPrpgram
                 SelectForm frmSelectForm = new SelectForm(selfEntIdList);
                 frmSelectForm.SetForm("选择企业");
                 // Any result other than OK ends the action without changes.
-                if (frmSelectForm.ShowDialog() is DialogResult dialogResult && dialogResult != DialogResult.OK)
+                if (frmSelectForm.ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
@@ -727,25 +721,21 @@ namespace MsfxPrpgram
 
                 SelectForm frmSelectForm2 = new SelectForm(dataTable);
                 frmSelectForm2.SetForm("选择单位");
-                if (frmSelectForm2.ShowDialog() is DialogResult dialogResult2 && dialogResult2 != DialogResult.OK)
+                if (frmSelectForm2.ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
 
                 DataRow dataRow = dataTable.Select("WMSID = " + SelectForm.WMSID)[0];
-                string i_entId = "";
-                string i_refEntId = "";
                 string name = dataRow["dwmch"].ToString();
                 FrmSelectMsfx form = new FrmSelectMsfx() { EntName = name };
                 if (form.ShowDialog() != DialogResult.OK)
                 {
                     return;
                 }
-                i_entId = form.EntId;
-                i_refEntId = form.RefEntId;
                 // The chosen IDs are saved for the selected partner under the chosen enterprise's
                 // ErpEntId.
-                MessageBox.Show(UpdateMchk(dataRow["dwbh"].ToString(), i_entId, i_refEntId, selfEntId));
+                MessageBox.Show(UpdateMchk(dataRow["dwbh"].ToString(), form.EntId, form.RefEntId, selfEntId));
             }
             catch (Exception ex)
             {
@@ -893,14 +883,14 @@ namespace MsfxPrpgram
             temp = tempPath + "\\" + DateTime.Now.ToString("yyyyMMdd") + "log.txt";
             // Only one queued message is taken per 500 ms tick, so the log drains at 2 lines per
             // second. A burst of 100 lines takes about 50 seconds to appear.
-            if (!WriteLogClass.Queue.TryDequeue(out string queue) || string.IsNullOrWhiteSpace(queue))
+            if (!WriteLogClass.Queue.TryDequeue(out string message) || string.IsNullOrWhiteSpace(message))
             {
                 return;
             }
             try
             {
-                AddRunningInfo(queue);
-                File.AppendAllText(temp, queue + "\r\n");
+                AddRunningInfo(message);
+                File.AppendAllText(temp, message + "\r\n");
             }
             catch (Exception a)
             {
@@ -1077,24 +1067,24 @@ namespace MsfxPrpgram
             {
                 try
                 {
-                    WriteLogClass.Queue.Enqueue($"开始同步往来单位！");
+                    WriteLogClass.Queue.Enqueue("开始同步往来单位！");
                     HaMethod method = new HaMethod();
                     int count = method.GetCompanyCount(out string msg);
                     if (count <= 0)
                     {
-                        WriteLogClass.Queue.Enqueue($"获取往来单位个数失败:" + msg);
+                        WriteLogClass.Queue.Enqueue("获取往来单位个数失败:" + msg);
                         return;
                     }
                     // Partners are fetched in pages of 100, rounding up. For example, count=250
                     // gives 3 pages, and count=200 gives 2.
-                    int page = count % 100;
-                    int num = count / 100;
-                    if (page > 0)
+                    int remainder = count % 100;
+                    int pageCount = count / 100;
+                    if (remainder > 0)
                     {
-                        num++;
+                        pageCount++;
                     }
-                    WriteLogClass.Queue.Enqueue($"计划同步{count}个往来单位，分{num}次进行！");
-                    for (int i = 1; i <= num; i++)
+                    WriteLogClass.Queue.Enqueue($"计划同步{count}个往来单位，分{pageCount}次进行！");
+                    for (int i = 1; i <= pageCount; i++)
                     {
                         // A failed page stops the sync. Earlier pages stay merged, and later pages
                         // are not fetched.
@@ -1111,7 +1101,7 @@ namespace MsfxPrpgram
                 }
                 catch (Exception ex)
                 {
-                    WriteLogClass.Queue.Enqueue($"同步往来单位发生异常:" + ex.Message + "！");
+                    WriteLogClass.Queue.Enqueue("同步往来单位发生异常:" + ex.Message + "！");
                     LogHelper.WriteErrorMsg("同步往来单位", ex);
                 }
             }).BeginInvoke(null, null);
